@@ -10,9 +10,9 @@ public class INITIALIZER : MonoBehaviour
 
     public void Start_Level() 
     {
-        // The level starts with 50 to 249 items; each coin picked adds one more to requ_Coins.
+        // The level starts with 50 to 249 items; each coin spawned adds one to requ_Coins, which
+        // Set_Start_Values has set to 0.
         item_cont = Random.Range(50, 250);
-        Player_DATA.requ_Coins = item_cont;
         init_items();
     }
 
