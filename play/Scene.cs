@@ -105,10 +105,12 @@ public class Scene
         return true;
     }
 
-    // Holds the pointer on a character of the picture, counted from the top left.
+    // The screen point at the middle of a character of the picture, counted from the top left.
+    public static Vector3 Pixel(int column, int row) => new Vector3(column + 0.5f, Height - row - 0.5f, 0);
+
     public void Hold(int column, int row, int frames)
     {
-        Input.Set_Pointer(true, new Vector3(column + 0.5f, Height - row - 0.5f, 0));
+        Input.Set_Pointer(true, Pixel(column, row));
         Frames(frames);
     }
 
@@ -121,7 +123,7 @@ public class Scene
     public string Picture()
     {
         var rows = Enumerable.Range(0, Height).Select(row => Enumerable.Range(0, Width).Select(column =>
-            Physics.Raycast(Cam.ScreenPointToRay(new Vector3(column + 0.5f, Height - row - 0.5f, 0)), out _, 100, 1 << 8) ? '.' : ' ').ToArray()).ToArray();
+            Physics.Raycast(Cam.ScreenPointToRay(Pixel(column, row)), out _, 100, 1 << 8) ? '.' : ' ').ToArray()).ToArray();
         void Draw(Transform t, char mark)
         {
             var p = Cam.WorldToScreenPoint(t.position);

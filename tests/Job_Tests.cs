@@ -33,7 +33,7 @@ public class Job_Tests
     // The point of the ground under a character of the picture.
     Vector3 Spot(int column, int row)
     {
-        var origin = scene.Cam.ScreenPointToRay(new Vector3(column + 0.5f, Scene.Height - row - 0.5f, 0)).origin;
+        var origin = scene.Cam.ScreenPointToRay(Scene.Pixel(column, row)).origin;
         return new Vector3(origin.x, 0, origin.z);
     }
 

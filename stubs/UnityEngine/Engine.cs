@@ -177,12 +177,16 @@ namespace UnityEngine
                 }
             foreach (var (a, b) in now.Where(pair => !touching.Contains(pair)).ToList())
             {
-                foreach (var s in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-                    Engine.Send(s, "OnTriggerEnter", b);
-                foreach (var s in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-                    Engine.Send(s, "OnTriggerEnter", a);
+                Enter(a, b);
+                Enter(b, a);
             }
             touching = now;
+        }
+
+        static void Enter(Collider self, Collider other)
+        {
+            foreach (var s in self.gameObject.components.OfType<MonoBehaviour>().ToList())
+                Engine.Send(s, "OnTriggerEnter", other);
         }
     }
 
