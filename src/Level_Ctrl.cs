@@ -47,12 +47,8 @@ public class Level_Ctrl : MonoBehaviour
     {
         Ui_scr.Update_UI();
 
-        Transform _holder_Coin = GetComponent<INITIALIZER>()._coins_holder.transform;
-
-        // A count of 1 means the last coin is the one being destroyed in this same frame.
-        int _cont = _holder_Coin.childCount;
-
-        if (_cont == 1)
+        // The level ends once every coin spawned has been counted.
+        if (Player_DATA.Coins == Player_DATA.requ_Coins)
         {
             End_Level();
         }

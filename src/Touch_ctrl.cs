@@ -19,6 +19,7 @@ public class Touch_ctrl : MonoBehaviour
     public void End_Level() 
     {
         level_started = false;
+        Arrow.SetActive(false);
     }
 
 	void Update ()

@@ -166,12 +166,19 @@ public class Job_Tests
     [Fact]
     public void Eating_the_last_coin_ends_the_level_and_Start_begins_a_new_one()
     {
-        Start_Off_Board();
-        while (scene.Init._coins_holder.childCount > 0)
+        void Eat_Coins_Until(int left)
         {
-            Assert.False(Start_Shown);
-            Eat(scene.Init._coins_holder.GetChild(0));
+            while (scene.Init._coins_holder.childCount > left)
+            {
+                Assert.False(Start_Shown);
+                Eat(scene.Init._coins_holder.GetChild(0));
+            }
         }
+        Start_Off_Board();
+        Eat_Coins_Until(1);
+        // A diamond eaten while one coin is left does not end the level.
+        Eat(scene.Init._diamonds_holder.GetChild(0));
+        Eat_Coins_Until(0);
         Assert.True(Start_Shown);
         Vector3 stop = Head.position;
         scene.Hold(40, 15, 10);
@@ -182,7 +189,11 @@ public class Job_Tests
         Assert.True(scene.Click());
         scene.Frames(1);
         Assert.Equal(10, scene.Player.Holder_parts.childCount);
-        Assert.False(Start_Shown);
+        // The last two coins on one spot are eaten in one frame.
+        Eat_Coins_Until(2);
+        scene.Init._coins_holder.GetChild(1).position = Clear_Spot;
+        Eat(scene.Init._coins_holder.GetChild(0));
+        Assert.True(Start_Shown);
     }
 
     [Fact]
