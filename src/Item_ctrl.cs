@@ -28,8 +28,6 @@ public class Item_ctrl : MonoBehaviour
 
         }
 
-        // Runs before Destroy, and Destroy is deferred, so the coin being collected is still a
-        // child of its holder.
         GameObject.FindWithTag("Level_ctrl").GetComponent<Level_Ctrl>().Check_Targets();
 
         Destroy(gameObject);
