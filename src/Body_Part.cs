@@ -21,10 +21,9 @@ public class Body_Part : MonoBehaviour
         // frame time.
         Vector3 _vec = Prev_part.position - transform.position;
         
-        Quaternion _or = transform.rotation;
         Quaternion _target_or = Quaternion.LookRotation(_vec);
 
-        transform.rotation = Quaternion.Lerp(_or, _target_or, Time.deltaTime * 20);
+        transform.rotation = Quaternion.Lerp(transform.rotation, _target_or, Time.deltaTime * 20);
 
         // Position is snapped to exactly distance behind the previous part along its forward axis,
         // so spacing never drifts.

@@ -62,12 +62,9 @@ public class Slither : MonoBehaviour
 
     void Rot_To_Direction() 
     {
-        Quaternion _or = transform.rotation;
-        Quaternion _target = target_rot;
-
         // Lerp factor of 6 times frame time eases the heading toward the target rather than
         // snapping.
-        transform.rotation = Quaternion.Lerp(_or, _target, Time.deltaTime * 6);
+        transform.rotation = Quaternion.Lerp(transform.rotation, target_rot, Time.deltaTime * 6);
     }
 
     public void Set_direction_point(Vector3 _toch_pos) 
@@ -99,7 +96,7 @@ public class Slither : MonoBehaviour
             var body = Instantiate(fab_Body, _fab_pos, Quaternion.identity) as GameObject;
             body.transform.parent = Holder_parts;
             // Scale tapers from 1 at the head to 0.64 at part 9 of 10.
-            float _scale_value = 1 - (float)((float)i / _lenght) * 0.4f;
+            float _scale_value = 1 - (float)i / _lenght * 0.4f;
             body.transform.localScale = new Vector3(_scale_value, _scale_value, 1);
             Parts.Add(body.transform);
 

@@ -63,10 +63,7 @@ public class Slither_Oter : MonoBehaviour
 
     void Rot_To_Direction() 
     {
-        Quaternion _or = transform.rotation;
-        Quaternion _target = target_rot;
-
-        transform.rotation = Quaternion.Lerp(_or, _target, Time.deltaTime * 6);
+        transform.rotation = Quaternion.Lerp(transform.rotation, target_rot, Time.deltaTime * 6);
     }
 
     void Set_Random_direction_point() 
@@ -93,7 +90,7 @@ public class Slither_Oter : MonoBehaviour
 
             var body = Instantiate(fab_Body, _fab_pos, Quaternion.identity) as GameObject;
             body.transform.parent = Holder_parts;
-            float _scale_value = 1 - (float)((float)i / _lenght) * 0.4f;
+            float _scale_value = 1 - (float)i / _lenght * 0.4f;
             body.transform.localScale = new Vector3(_scale_value, _scale_value, 1);
             Parts.Add(body.transform);
 
