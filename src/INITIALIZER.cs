@@ -51,9 +51,9 @@ public class INITIALIZER : MonoBehaviour
 
             // Integer Range, so items land on whole-number positions from -20 to 19 on both axes.
             Vector3 _pos = new Vector3(Random.Range(-20, 20), 0, Random.Range(-20, 20));
-            var tale = Instantiate(_item, _pos, Quaternion.identity) as GameObject;
+            var new_item = Instantiate(_item, _pos, Quaternion.identity) as GameObject;
 
-            tale.transform.parent = _holder;
+            new_item.transform.parent = _holder;
         }
     }
 
