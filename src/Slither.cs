@@ -90,7 +90,7 @@ public class Slither : MonoBehaviour
         {
             // Parts start in a line along world +Z, offset by -1, and are pulled into place by
             // Set_Pos in LateUpdate.
-            Vector3 _fab_pos = transform.position + new Vector3(0, 0, 1) * (part_distance * i) - new Vector3(0, 0, 1);
+            Vector3 _fab_pos = transform.position + Vector3.forward * (part_distance * i) - Vector3.forward;
 
 
             var body = Instantiate(fab_Body, _fab_pos, Quaternion.identity) as GameObject;

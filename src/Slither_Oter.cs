@@ -85,7 +85,7 @@ public class Slither_Oter : MonoBehaviour
 
         for (int i = 0; i < _lenght;i++)
         {
-            Vector3 _fab_pos = transform.position + new Vector3(0, 0, 1) * (part_distance * i) - new Vector3(0, 0, 1);
+            Vector3 _fab_pos = transform.position + Vector3.forward * (part_distance * i) - Vector3.forward;
 
 
             var body = Instantiate(fab_Body, _fab_pos, Quaternion.identity) as GameObject;

@@ -14,6 +14,7 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
+        public static Vector3 forward => new Vector3(0, 0, 1);
         public float magnitude => N.Vector3.Distance(N.Vector3.Zero, this);
         public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
