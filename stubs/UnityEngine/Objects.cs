@@ -110,7 +110,7 @@ namespace UnityEngine
             set => local_rotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 forward => rotation * new Vector3(0, 0, 1);
+        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 eulerAngles => rotation.eulerAngles;
 
         // Setting it keeps the world position and rotation.
